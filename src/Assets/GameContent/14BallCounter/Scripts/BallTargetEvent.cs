@@ -1,0 +1,7 @@
+using EduUtils.Events;
+using EduUtils.Visual;
+
+    public class BallTargetEvent : GenericMouseEvent<ObjectSequence>
+    {
+
+    }

@@ -1,0 +1,4 @@
+using UnityEngine;
+using EduUtils.GameUtil;
+
+public class CandyCrushGrid : GridRepGenereic< CandyCrushCell, CandyCrushCelltArray>{}

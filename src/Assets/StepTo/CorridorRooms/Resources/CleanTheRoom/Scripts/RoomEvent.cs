@@ -1,0 +1,7 @@
+using EduUtils.Events;
+using UnityEngine;
+
+public class RoomEvent : GenericMouseEvent<GameObject>
+{
+
+}
