@@ -3,7 +3,6 @@ using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class CandyCrushMainScript : MainGameScript
 {

@@ -1,10 +1,8 @@
 using DG.Tweening;
-using EduAR;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 using EduUtils.Interface;
 using EduUtils.Sound;
-using MEC;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,16 +1,13 @@
-using EduAR;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Visual;
 using EduUtils.Visual.FadeScreen;
 using EduUtils.Sound;
 using EduUtils.Events;
-using MEC;
 using DG.Tweening;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class DogPuzzleKey : MainGameScript
     {

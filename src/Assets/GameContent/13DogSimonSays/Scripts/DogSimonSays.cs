@@ -1,5 +1,4 @@
 using DG.Tweening;
-using EduAR;
 using EduUtils.GameUtil;
 using EduUtils.Visual;
 using EduUtils.Visual.FadeScreen;
@@ -10,7 +9,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 using System.Collections;
-using MEC;
 
 public class DogSimonSays : MainGameScript {
 

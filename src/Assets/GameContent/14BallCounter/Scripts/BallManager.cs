@@ -1,9 +1,7 @@
 using DG.Tweening;
 using EduUtils.Visual;
 using UnityEngine;
-using UnityEngine.EventSystems;
 using UnityEngine.Events;
-using MEC;
 using DG.Tweening.Core;
 
 public class BallManager : MonoBehaviour

@@ -11,8 +11,6 @@ using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Visual;
 
-using DG.Tweening.Plugins;
-using DG.Tweening.Plugins.Options;
 
 using UnityEngine.Events;
 

@@ -2,13 +2,11 @@ using DG.Tweening;
 using EduUtils.Events;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
-using EduUtils.Save;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using UnityEngine.UI;
 
 public class CleanTheRoom : MainGameScript
 {
