@@ -256,7 +256,7 @@ public class CandyCrushGame : MonoBehaviour
             foreach (CheckDirection checker in allCheckers)
             {
                 CandyCrushCell neighbor = checker(cell.position);
-                if (neighbor != null && getLinked(neighbor.position, cell.currentCandy.type).Count >= 2)
+                if (neighbor != null && wouldBeMatch(neighbor.position, cell.currentCandy.type, cell.position))
                     return true;
             }
         }
