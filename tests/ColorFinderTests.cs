@@ -13,20 +13,21 @@ public class ColorFinderTests : IDisposable
                 UnityEngine.Object.DestroyImmediate(t.gameObject);
     }
 
-    // Two balls of one colour, or two whose mix (by the colour left out) is not full.
+    // Two balls of one colour, or two whose mix (by the colour left out) is best not full.
     static int[] Pair(Play play, bool same)
     {
         string[] colours = { "galben", "albastru", "rosu" }, bars = { "bara_mov", "bara_portocaliu", "bara_verde" };
-        var balls = play.Session.Find("bila(Clone)", true);
-        for (int a = 0; a < balls.Count; a++)
-            for (int b = a + 1; b < balls.Count; b++)
-            {
-                int ca = Array.IndexOf(colours, balls[a].GetComponent<ObjectSequence>().CurrentChild.name);
-                int cb = Array.IndexOf(colours, balls[b].GetComponent<ObjectSequence>().CurrentChild.name);
-                if (same ? ca == cb : ca != cb && play.Find(bars[3 - ca - cb]).transform.localScale.x < 1)
-                    return new[] { a + 1, b + 1 };
-            }
-        return new[] { 1, 1 };
+        var c = play.Session.Find("bila(Clone)", true).ConvertAll(g => Array.IndexOf(colours, g.GetComponent<ObjectSequence>().CurrentChild.name));
+        int[] pair = { 1, 1 };
+        for (int a = 0; a < c.Count; a++)
+            for (int b = a + 1; b < c.Count; b++)
+                if (same == (c[a] == c[b]))
+                {
+                    pair = new[] { a + 1, b + 1 };
+                    if (same || play.Find(bars[3 - c[a] - c[b]]).transform.localScale.x < 1)
+                        return pair;
+                }
+        return pair;
     }
 
     [Fact]
