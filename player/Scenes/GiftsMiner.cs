@@ -23,8 +23,10 @@ public static partial class Scenes
         DOTween.To(() => crane.transform.position.x, x => crane.transform.position = new Vector3(x, 4, 0), 5, 3)
             .SetLoops(-1, LoopType.Yoyo).SetEase(Ease.Linear).SetId("CRANE");
 
-        Clickable("tapScreen", root).GetComponent<BoxCollider2D>().size = new Vector2(16, 10);
-        game.tapScreen = root.transform.Find("tapScreen");
+        // The whole screen takes the press; the floor sends an empty crane back.
+        GameObject tapScreen = Clickable("tapScreen", root);
+        tapScreen.GetComponent<BoxCollider2D>().size = new Vector2(16, 10);
+        game.tapScreen = tapScreen.transform;
         Clickable("wall_podea", root, 0, -4.5f).GetComponent<BoxCollider2D>().size = new Vector2(16, 1);
 
         game.ToysSequence = GiftsMinerItems("jucarii", prefabs, "gift", "ursulet", "minge", "papusa", "masinuta");
