@@ -3,16 +3,8 @@ using EduUtils.Visual;
 using UnityEngine;
 using Xunit;
 
-public class ColorFinderTests : IDisposable
+public class ColorFinderTests
 {
-    // Play leaves the balls.
-    public void Dispose()
-    {
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (t.parent == null && t.name.StartsWith("bila"))
-                UnityEngine.Object.DestroyImmediate(t.gameObject);
-    }
-
     // Two balls of one colour, or two whose mix (by the colour left out) is best not full.
     static int[] Pair(Play play, bool same)
     {

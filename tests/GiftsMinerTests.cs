@@ -2,16 +2,8 @@ using System;
 using UnityEngine;
 using Xunit;
 
-public class GiftsMinerTests : IDisposable
+public class GiftsMinerTests
 {
-    // Play leaves the items (scene roots).
-    public void Dispose()
-    {
-        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
-            if (t.parent == null && t.name.EndsWith("(Clone)"))
-                UnityEngine.Object.DestroyImmediate(t.gameObject);
-    }
-
     // Whether the crane is up, above an item of these kinds that lies on the ground.
     static bool Above(Play play, float dx, params string[] kinds)
     {

@@ -53,8 +53,10 @@ public sealed class Play : IDisposable
 
     public void Dispose()
     {
-        UnityEngine.Object.Destroy(Session.Root);
         DOTween.KillAll();
+        foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
+            if (t.parent == null)
+                UnityEngine.Object.Destroy(t.gameObject);
         Host.RunFrame(Session.FrameLength);
         Console.SetOut(console);
     }
