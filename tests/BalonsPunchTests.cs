@@ -9,13 +9,6 @@ public class BalonsPunchTests
         return balon.transform.GetChild(1).Find("trist").gameObject.activeSelf;
     }
 
-    // The clones sit at the scene root, outside the game's root that Play removes.
-    static void RemoveBalloons(Play play)
-    {
-        foreach (GameObject balon in play.Session.Find("balon(Clone)", false))
-            Object.Destroy(balon);
-    }
-
     [Fact]
     public void PunchingEverySadBalloonWins()
     {
@@ -33,7 +26,6 @@ public class BalonsPunchTests
             Assert.Contains("sound: poc", play.Output);
             Assert.Contains("END GAME GOOD!", play.Output);
             Assert.DoesNotContain(play.Session.Find("balon(Clone)", true), IsSad);
-            RemoveBalloons(play);
         }
     }
 
@@ -52,7 +44,6 @@ public class BalonsPunchTests
             Assert.Equal(3, play.Session.Find("balon(Clone)", true).Count);
             Assert.DoesNotContain("sound: poc", play.Output);
             Assert.Equal(-1, play.Result);
-            RemoveBalloons(play);
         }
     }
 }
