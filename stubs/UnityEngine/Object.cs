@@ -147,7 +147,7 @@ namespace UnityEngine
                 foreach (object item in list) copy.Add(CopyValue(item, map));
                 return copy;
             }
-            if (value.GetType().IsSerializable)
+            if (value.GetType().IsDefined(typeof(SerializableAttribute), false))
             {
                 object copy = System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(value.GetType());
                 CopyFields(value, copy, map);
