@@ -1,4 +1,5 @@
 using EduUtils.Visual;
+using UnityEngine;
 using Xunit;
 
 public class ClickTheLetterTests
@@ -14,11 +15,18 @@ public class ClickTheLetterTests
     {
         for (int b = 1; b <= 3; b++)
         {
-            ObjectSequence letter = play.Find("buton" + b, set).transform.GetChild(3).GetComponent<ObjectSequence>();
+            ObjectSequence letter = play.Find("butonLitera" + b, set).transform.GetChild(3).GetComponent<ObjectSequence>();
             if (letter.CurrentChild.name.StartsWith("tinta_") == target)
-                return "buton" + b;
+                return "butonLitera" + b;
         }
         return null;
+    }
+
+    // The sets stopped at the game's end stay at the scene root; take them away for the next test.
+    static void Clear()
+    {
+        foreach (AlarmButtonSet set in Object.FindObjectsOfType<AlarmButtonSet>())
+            Object.Destroy(set.gameObject);
     }
 
     [Fact]
@@ -38,6 +46,7 @@ public class ClickTheLetterTests
             Assert.Equal(1, play.Result);
             Assert.Contains("end game good", play.Output);
             Assert.Equal(3, play.Lifes);
+            Clear();
         }
     }
 
@@ -56,6 +65,7 @@ public class ClickTheLetterTests
             Assert.Contains("bad exit", play.Output);
             Assert.Equal(0, play.Result);
             Assert.Equal(0, play.Lifes);
+            Clear();
         }
     }
 }

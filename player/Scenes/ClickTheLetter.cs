@@ -33,7 +33,7 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
         {
             float y = 2 - 2 * i;
-            GameObject button = Clickable("buton" + (i + 1), setRoot, 0, y);
+            GameObject button = Clickable("butonLitera" + (i + 1), setRoot, 0, y);
             List<GameObject> states = new List<GameObject>();
             states.Add(Sprite("normal", button, 0, y));
             states.Add(Sprite("apasat", button, 0, y));

@@ -29,7 +29,7 @@ public static partial class Scenes
         for (int i = 0; i < 3; i++)
         {
             float x = 3 * i - 3;
-            GameObject button = Clickable("buton" + (i + 1), root, x, -3);
+            GameObject button = Clickable("butonSilabe" + (i + 1), root, x, -3);
             Sprite("cifra_" + (i + 1), button, x, -3);
             Sprite("gresit", button, x, -3).SetActive(false);
             Sprite("corect", button, x, -3).SetActive(false);
