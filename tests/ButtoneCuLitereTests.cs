@@ -6,14 +6,6 @@ public class ButtoneCuLitereTests
 {
     const string Button = "Button(Clone)";
 
-    // Play.Dispose removes only the scene root: clear the clones an earlier test left, as a scene load would.
-    public ButtoneCuLitereTests()
-    {
-        foreach (Transform t in Object.FindObjectsOfType<Transform>())
-            if (t != null && t.parent == null && t.name.EndsWith("(Clone)"))
-                Object.DestroyImmediate(t.gameObject);
-    }
-
     // The name of what a child of the button shows: its letter, or its state.
     static string Shown(GameObject button, string child)
     {

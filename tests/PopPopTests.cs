@@ -4,14 +4,6 @@ using Xunit;
 
 public class PopPopTests
 {
-    // Play.Dispose removes only the scene root: clear the clones an earlier test left, as a scene load would.
-    public PopPopTests()
-    {
-        foreach (Transform t in Object.FindObjectsOfType<Transform>())
-            if (t != null && t.parent == null && t.name.EndsWith("(Clone)"))
-                Object.DestroyImmediate(t.gameObject);
-    }
-
     // Clicks whatever of that name pops up, for at most a minute or until the game ends.
     static void Hit(Play play, string name)
     {
