@@ -32,9 +32,6 @@ namespace UnityEngine
 
     public class CircleCollider2D : Collider2D
     {
-        public float radius = 0.5f;
-
-        internal override Vector2 shapeSize { get { return new Vector2(radius * 2, radius * 2); } }
     }
 
     public class PolygonCollider2D : Collider2D
@@ -45,11 +42,10 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public float drag;
-        public float mass = 1;
 
-        public void AddForce(Vector2 force, ForceMode2D mode = ForceMode2D.Force)
+        public void AddForce(Vector2 force, ForceMode2D mode)
         {
-            velocity += force / mass * (mode == ForceMode2D.Impulse ? 1 : Time.deltaTime);
+            velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
         }
     }
 
