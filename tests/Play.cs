@@ -56,8 +56,7 @@ public sealed class Play : IDisposable
         DOTween.KillAll();
         foreach (Transform t in UnityEngine.Object.FindObjectsOfType<Transform>())
             if (t.parent == null)
-                UnityEngine.Object.Destroy(t.gameObject);
-        Host.RunFrame(Session.FrameLength);
+                UnityEngine.Object.DestroyImmediate(t.gameObject);
         Console.SetOut(console);
     }
 }
