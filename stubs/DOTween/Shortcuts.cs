@@ -13,22 +13,26 @@ namespace DG.Tweening
 
         public static Tweener DOMoveX(this Transform target, float endValue, float duration)
         {
-            float from = 0;
-            return DOTween.Start(new Tweener(), target, duration, () => from = target.position.x, t =>
-            {
-                Vector3 p = target.position;
-                p.x = from + (endValue - from) * t;
-                target.position = p;
-            });
+            return DOMoveAxis(target, 0, endValue, duration);
         }
 
         public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
+            return DOMoveAxis(target, 1, endValue, duration);
+        }
+
+        // Moves along x (axis 0) or y (axis 1) alone.
+        private static Tweener DOMoveAxis(Transform target, int axis, float endValue, float duration)
+        {
             float from = 0;
-            return DOTween.Start(new Tweener(), target, duration, () => from = target.position.y, t =>
+            return DOTween.Start(new Tweener(), target, duration, () => from = axis == 0 ? target.position.x : target.position.y, t =>
             {
                 Vector3 p = target.position;
-                p.y = from + (endValue - from) * t;
+                float value = from + (endValue - from) * t;
+                if (axis == 0)
+                    p.x = value;
+                else
+                    p.y = value;
                 target.position = p;
             });
         }

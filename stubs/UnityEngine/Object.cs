@@ -41,11 +41,6 @@ namespace UnityEngine
             return base.GetHashCode();
         }
 
-        public override string ToString()
-        {
-            return name + " (" + GetType().Name + ")";
-        }
-
         public static T Instantiate<T>(T original) where T : Object
         {
             return Clone(original, null, null);
