@@ -59,4 +59,19 @@ public class CleanTheRoomTests
             Assert.Contains("END GAME BAD!", play.Output);
         }
     }
+
+    [Fact]
+    public void ListenBeforeALevelIsLoggedAndTheGameStillAsksForASeat()
+    {
+        using (Play play = new Play("CleanTheRoom", 2))
+        {
+            play.Click("listen");
+            Assert.StartsWith("NullReferenceException: ", play.Output);
+            Assert.Contains("CleanTheRoom.MakeSound()", play.Output);
+            play.Click("easy");
+            play.Wait(3);
+            Assert.Single(Seats(play, true));
+            Assert.Equal(-1, play.Result);
+        }
+    }
 }
