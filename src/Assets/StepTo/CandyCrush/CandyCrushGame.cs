@@ -223,7 +223,7 @@ public class CandyCrushGame : MonoBehaviour
             Randomizer rand = new Randomizer(candies, false);
             foreach (CandyCrushCell cell in grid)
             {
-                cell.AddCandy(candies[rand.getRandom(false)], true);
+                cell.AddCandy(candies[rand.getRandom(false)], false);
             }
             if(hasMatchOnBoard() && !config.canHaveIntialMatches){
                 valid = false;
@@ -314,7 +314,7 @@ public class CandyCrushGame : MonoBehaviour
                         hasExplodingCandies = true;
                         explodingCandies = new List<CandyCrushCell>();
                     }
-                    explodingCandies.AddRange(candies);
+                    explodingCandies.AddRange(candies.FindAll(c => !explodingCandies.Contains(c)));
                 }
             }
         }
@@ -373,8 +373,11 @@ public class CandyCrushGame : MonoBehaviour
 
     private bool wouldBeMatch(GridPoint position, int candyType, GridPoint ignorePosition)
     {
-        List<CandyCrushCell> candies = getLinked(position, candyType);
         CandyCrushCell ignoreCell = grid.getChild(ignorePosition);
+        CandyCrushElement ignoreCandy = ignoreCell.currentCandy;
+        ignoreCell.currentCandy = null; // the moving candy leaves its cell: no link through it
+        List<CandyCrushCell> candies = getLinked(position, candyType);
+        ignoreCell.currentCandy = ignoreCandy;
         candies.Remove(ignoreCell);
 
         if (candies.Count >= 3)
