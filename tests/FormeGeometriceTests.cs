@@ -54,4 +54,18 @@ public class FormeGeometriceTests
             Assert.Equal(0, play.Lifes);
         }
     }
+
+    [Fact]
+    public void AShapeFoundBeforeItsNameEndsLeavesTheNextQuestionItsWholeTime()
+    {
+        using (Play play = new Play("FormeGeometrice", 3))
+        {
+            play.Click("nivel1");
+            play.Click(Asked(play));
+            play.Wait(8.7f);
+            Assert.Equal(3, play.Lifes);
+            play.Wait(1);
+            Assert.Equal(2, play.Lifes);
+        }
+    }
 }

@@ -83,6 +83,7 @@ public class FormeGeometriceManager : MainGameScript
                     return;
 
                 DOTween.Kill("bar");
+                StopCoroutine("GeometricShapeAudio");
 
                 if (target == GeometricShapeAsked.GetComponent<ObjectSequence>().CurrentChild)
                 {
@@ -163,7 +164,7 @@ public class FormeGeometriceManager : MainGameScript
 
             GeometricShapeAsked = Levels[CurrentLevel].GetChild(index);
             ShapeBadClick.Clear();
-            StartCoroutine(GeometricShapeAudio());
+            StartCoroutine("GeometricShapeAudio");
         }
     }
 
