@@ -28,7 +28,7 @@ public static partial class Scenes
         game.BadFX = Clip("gresit");
         game.listenButton = Clickable("asculta", root, 4, 2);
         game.Life = Lifes(root, 3);
-        game.toAsk = 3;
+        game.toAsk = 4;
         return root;
     }
 }

@@ -11,7 +11,7 @@ public static partial class Scenes
         PopPopMonkeyManager game = Make("Game", root).AddComponent<PopPopMonkeyManager>();
         game.Life = Lifes(root);
         game.MonkeySpawnInterval = 2;
-        game.ToAsk = 3;
+        game.ToAsk = 4;
         game.HeraGoodFX = Clip("Hera: ouch!");
         game.HeraBadFX = Clip("Hera: ha ha, missed me!");
         game.BadFX = Clip("monkey cries");

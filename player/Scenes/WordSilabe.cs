@@ -7,7 +7,7 @@ public static partial class Scenes
     {
         GameObject root = Root("WordSilabe");
         WordSilabeManager game = root.AddComponent<WordSilabeManager>();
-        game.ToAsk = 4;
+        game.ToAsk = 3;
         game.Life = Lifes(root);
         game.GoodFX = Clip("bravo");
         game.BadFX = Clip("gresit");

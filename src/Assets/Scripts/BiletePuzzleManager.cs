@@ -132,7 +132,7 @@ public class BiletePuzzleManager : MainGameScript
 
     void PutQuestion()
     {
-        if (asked > toAsk)
+        if (asked >= toAsk)
         {
             Debug.Log("End Game Good");
             die(1);

@@ -150,7 +150,7 @@ public class WordSilabeManager : MainGameScript
     void PutQuestion()
     {
         asked++;
-        if (asked >= ToAsk)
+        if (asked > ToAsk)
         {
             Debug.Log("End Good Game");
             die(1);

@@ -137,7 +137,7 @@ public class PopPopMonkeyManager : MainGameScript
                     StartCoroutine(HeraAngryAudio());
 
                     asked++;
-                    if(asked > ToAsk)
+                    if(asked >= ToAsk)
                     {
                         Debug.Log("End Game Good");
                         StopCoroutine("SpawnMonkey");
