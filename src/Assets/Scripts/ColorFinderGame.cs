@@ -69,7 +69,7 @@ public class ColorFinderGame : MainGameScript
 
         tCalc = new TimeCalculator(distance, 1f);
         BallColorRandom = Randomizer.CreateRandomizer<RandomizerRules.SemiRandom>(ballPrefab.ballsSprites.children, false);
-        StartCoroutine(doBallSpawn());
+        StartCoroutine("doBallSpawn");
     }
 
     IEnumerator doBallSpawn()
@@ -200,7 +200,8 @@ public class ColorFinderGame : MainGameScript
             {
                 Destroy(target_1.gameObject);
                 Destroy(target_2.gameObject);
-                StartCoroutine(doBallSpawn());
+                StopCoroutine("doBallSpawn");
+                StartCoroutine("doBallSpawn");
                 Instantiate(toonSplashFX, cPosition, Quaternion.identity);
                 goodFXClip.Play();
                 MakeBall(goodBallIndex, cPosition);
