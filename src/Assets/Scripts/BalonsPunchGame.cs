@@ -96,7 +96,7 @@ public class BalonsPunchGame : MainGameScript {
             {
                 Instantiate(punchFX, target.transform.position, Quaternion.identity);
                 goodFXClip.Play();
-                if(maxSadBalons > 0 && maxBalonsOnScene <= maxBalons)
+                if(maxSadBalons > 0 && maxBalonsOnScene < maxBalons)
                 {
                     maxBalonsOnScene++;
                 }
