@@ -44,9 +44,9 @@ public class Session
     public bool Click(string name, int n = 1)
     {
         List<GameObject> found = Find(name, true);
-        if (found.Count < n)
+        if (n < 1 || found.Count < n)
         {
-            Console.WriteLine("nothing clickable named " + name + (n > 1 ? " #" + n : ""));
+            Console.WriteLine("nothing clickable named " + name + (n != 1 ? " #" + n : ""));
             return false;
         }
         Host.Click(found[n - 1]);
