@@ -107,7 +107,7 @@ namespace EduUtils.Sound
 
         void Update()
         {
-            foreach (SoundLayer layer in layers.Values)
+            foreach (SoundLayer layer in new List<SoundLayer>(layers.Values))
                 foreach (SoundClip sound in layer.sounds.ToArray())
                     sound.CheckComplete();
         }
