@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: colliders, Rigidbody2D, SpriteRenderer, Animator, audio and particles.
+// Stand-in for the Unity engine: colliders, Rigidbody2D, sprites, SpriteRenderer, Animator, audio and particles.
 using System;
 
 namespace UnityEngine
@@ -49,8 +49,23 @@ namespace UnityEngine
         }
     }
 
+    public class Texture2D : Object
+    {
+        public static Texture2D whiteTexture { get { return new Texture2D { name = "white" }; } }
+    }
+
+    // Nothing is drawn here: a sprite only stands for the picture cut from its texture.
+    public class Sprite : Object
+    {
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit)
+        {
+            return new Sprite { name = texture.name };
+        }
+    }
+
     public class SpriteRenderer : Behaviour
     {
+        public Sprite sprite;
         public Color color = Color.white;
         public int sortingOrder;
         public string sortingLayerName = "Default";

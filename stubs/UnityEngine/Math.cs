@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: vectors, rotations, colours, bounds, Mathf and Random.
+// Stand-in for the Unity engine: vectors, rotations, colours, rectangles, bounds, Mathf and Random.
 using System;
 using System.Globalization;
 
@@ -116,6 +116,19 @@ namespace UnityEngine
         public override string ToString()
         {
             return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a);
+        }
+    }
+
+    public struct Rect
+    {
+        public float x, y, width, height;
+
+        public Rect(float x, float y, float width, float height)
+        {
+            this.x = x;
+            this.y = y;
+            this.width = width;
+            this.height = height;
         }
     }
 

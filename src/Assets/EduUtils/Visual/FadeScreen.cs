@@ -22,6 +22,8 @@ namespace EduUtils.Visual.FadeScreen
         {
             FadeScreen screen = new GameObject("FadeScreen").AddComponent<FadeScreen>();
             screen.sRenderer = screen.gameObject.AddComponent<SpriteRenderer>();
+            // a 4-pixel white square at 0.04 pixels a unit: 100 units wide, more than the screen
+            screen.sRenderer.sprite = Sprite.Create(Texture2D.whiteTexture, new Rect(0, 0, 4, 4), new Vector2(0.5f, 0.5f), 0.04f);
             screen.sRenderer.sortingLayerName = sortingLayer;
             screen.sRenderer.color = new Color(0, 0, 0, state == FadeState.VISIBLE ? 1 : 0);
             return screen;
