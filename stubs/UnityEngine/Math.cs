@@ -119,16 +119,11 @@ namespace UnityEngine
         }
     }
 
+    // Only a sprite is cut with it, and nothing is drawn here, so it keeps nothing.
     public struct Rect
     {
-        public float x, y, width, height;
-
         public Rect(float x, float y, float width, float height)
         {
-            this.x = x;
-            this.y = y;
-            this.width = width;
-            this.height = height;
         }
     }
 
