@@ -89,7 +89,7 @@ public class BalonsPunchGame : MainGameScript {
                 {
                     canClick = false;
                     Debug.Log("END GAME GOOD!");
-                    die(1);
+                    die(GameResult.SUCCESS);
                 }
             }
             else

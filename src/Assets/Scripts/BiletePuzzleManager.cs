@@ -95,7 +95,7 @@ public class BiletePuzzleManager : MainGameScript
                 {
                     CanClick = false;
                     Debug.Log("End Game Bad");
-                    die(0);
+                    die(GameResult.FAILURE);
                 }
             }
         }
@@ -135,7 +135,7 @@ public class BiletePuzzleManager : MainGameScript
         if (asked >= toAsk)
         {
             Debug.Log("End Game Good");
-            die(1);
+            die(GameResult.SUCCESS);
             return;
         }
 

@@ -115,7 +115,7 @@ public class ClickTheLetterGame : MainGameScript {
         {
             canClick = false;
             Debug.Log("end game good");
-            die(1);
+            die(GameResult.SUCCESS);
         }
     }
     void buttonSetDone(AlarmButtonSet set)
@@ -144,7 +144,7 @@ public class ClickTheLetterGame : MainGameScript {
         {
             Debug.Log("end game bad!");
             stopGame();
-            die(0);
+            die(GameResult.FAILURE);
         }
     }
 }

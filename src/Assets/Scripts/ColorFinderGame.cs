@@ -235,7 +235,7 @@ public class ColorFinderGame : MainGameScript
                 {
                     canClick = false;
                     Debug.Log("END GAME GOOD!");
-                    die(1);
+                    die(GameResult.SUCCESS);
                 }
             });
     }
@@ -245,7 +245,7 @@ public class ColorFinderGame : MainGameScript
         if (lifeHud.decreaseLifes() <= 0)
         {
             Debug.Log("END GAME BAD!");
-            die(0);
+            die(GameResult.FAILURE);
             return;
         }
         badFXClip.Play();

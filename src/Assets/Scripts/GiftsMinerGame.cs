@@ -88,7 +88,7 @@ public class GiftsMinerGame : MainGameScript
             {
                 DOTween.KillAll();
                 Debug.Log("END GAME BAD!");
-                die(0);
+                die(GameResult.FAILURE);
             }
         }
         else
@@ -289,7 +289,7 @@ public class GiftsMinerGame : MainGameScript
             if (activedKids >= Kids.Length)
             {
                 Debug.Log("END GAME GOOD!");
-                die(1);
+                die(GameResult.SUCCESS);
                 return;
             }
 

@@ -102,7 +102,7 @@ public class WordSilabeManager : MainGameScript
                 {
                     CanClick = false;
                     Debug.Log("End Game Bad");
-                    die(0);
+                    die(GameResult.FAILURE);
                 }
             }
         }
@@ -153,7 +153,7 @@ public class WordSilabeManager : MainGameScript
         if (asked > ToAsk)
         {
             Debug.Log("End Good Game");
-            die(1);
+            die(GameResult.SUCCESS);
             return;
         }
 

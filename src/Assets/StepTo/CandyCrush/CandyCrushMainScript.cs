@@ -35,6 +35,6 @@ public class CandyCrushMainScript : MainGameScript
     private void EndGame()
     {
         Debug.Log("END GAME GOOD!");
-        die(1);
+        die(GameResult.SUCCESS);
     }
 }

@@ -141,7 +141,7 @@ public class PopPopMonkeyManager : MainGameScript
                     {
                         Debug.Log("End Game Good");
                         StopCoroutine("SpawnMonkey");
-                        die(1);
+                        die(GameResult.SUCCESS);
                     }
                 }
                 else
@@ -150,7 +150,7 @@ public class PopPopMonkeyManager : MainGameScript
                     {
                         Debug.Log("End Game Bad");
                         StopCoroutine("SpawnMonkey");
-                        die(0);
+                        die(GameResult.FAILURE);
                     }
                     else
                     {

@@ -117,7 +117,7 @@ public class CleanTheRoom : MainGameScript
         {
             canListen = false;
             Debug.Log("END GAME GOOD!");
-            die(1);
+            die(GameResult.SUCCESS);
             return;
         }
         BadTragets = new List<Transform>();
@@ -167,7 +167,7 @@ public class CleanTheRoom : MainGameScript
                 if(lifeHud.decreaseLifes() <= 0){
                     canClick = false;
                     Debug.Log("END GAME BAD!");
-                    die(0);
+                    die(GameResult.FAILURE);
                 }else
                 {
                     badFXClip.Play();
