@@ -57,7 +57,7 @@ public class DogPuzzleKey : MainGameScript
         GoodFXClip = sManager.addSound(GoodFX, EduUtils.Sound.Channel.SFX);
         BadFXClip = sManager.addSound(BadFX, EduUtils.Sound.Channel.SFX);
 
-        LevelSelector.GetComponent<GradiDificultySelector>().LevelSelcted += LevelLoad;
+        LevelSelector.LevelSelcted += LevelLoad;
         CanClick = true;
     }
     private void doKeyLevelClick(GameObject target, MouseEventType type)

@@ -70,7 +70,7 @@ public class CleanTheRoom : MainGameScript
     {
         // First say the row
         sManager.Play(RowSounds[level.SheetNumbers[sheetRowIndex].CurrentChildIndex]);
-        float duration = RowSounds[(int)level.SheetNumbers[sheetRowIndex].CurrentChildIndex].Clip.length;
+        float duration = RowSounds[level.SheetNumbers[sheetRowIndex].CurrentChildIndex].Clip.length;
 
         yield return new WaitForSeconds(duration);
 
