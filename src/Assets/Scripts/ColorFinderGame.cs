@@ -131,8 +131,7 @@ public class ColorFinderGame : MainGameScript
             BallManager current = target.GetComponent<BallManager>();
             if (current == lastTarget)
             {
-                SpriteRenderer renderer2 = target.CurrentChild.GetComponent<SpriteRenderer>();
-                renderer2.sortingOrder -= 4;
+                target.CurrentChild.GetComponent<SpriteRenderer>().sortingOrder -= 4;
 
                 current.Selected = false;
                 lastTarget = null;
@@ -140,15 +139,13 @@ public class ColorFinderGame : MainGameScript
             }
             else
             {
-                SpriteRenderer renderer3 = target.CurrentChild.GetComponent<SpriteRenderer>();
-                renderer3.sortingOrder += 4;
+                target.CurrentChild.GetComponent<SpriteRenderer>().sortingOrder += 4;
 
                 current.Selected = true;
                 if (lastTarget != null)
                 {
                     canClick = false;
-                    SpriteRenderer renderer = lastTarget.ballsSprites.CurrentChild.GetComponent<SpriteRenderer>();
-                    renderer.sortingOrder += 4;
+                    lastTarget.ballsSprites.CurrentChild.GetComponent<SpriteRenderer>().sortingOrder += 4;
 
                     string combinationString = target.CurrentChild.name + lastTarget.ballsSprites.CurrentChild.name;
 
@@ -169,11 +166,8 @@ public class ColorFinderGame : MainGameScript
         if (goodBallIndex == -1)
         {
             TakeLife();
-            SpriteRenderer renderer = target_1.ballsSprites.CurrentChild.GetComponent<SpriteRenderer>();
-            renderer.sortingOrder -= 4;
-
-            SpriteRenderer renderer1 = target_2.ballsSprites.CurrentChild.GetComponent<SpriteRenderer>();
-            renderer1.sortingOrder -= 4;
+            target_1.ballsSprites.CurrentChild.GetComponent<SpriteRenderer>().sortingOrder -= 4;
+            target_2.ballsSprites.CurrentChild.GetComponent<SpriteRenderer>().sortingOrder -= 4;
 
             target_1.Selected = false;
             target_2.Selected = false;

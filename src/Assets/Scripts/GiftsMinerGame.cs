@@ -139,8 +139,7 @@ public class GiftsMinerGame : MainGameScript
     }
     void spawnCurrentObject(ObjectSequence currentObjectSequence, Randomizer objectRandomizer)
     {
-        ObjectSequence spawnedGift = null;
-        spawnedGift = Instantiate(currentObjectSequence, GetRandomPosition(), Quaternion.identity);
+        ObjectSequence spawnedGift = Instantiate(currentObjectSequence, GetRandomPosition(), Quaternion.identity);
         spawnedGift.setCurrentChildIndex(objectRandomizer.getRandom());
         SpawnedGifts.Add(spawnedGift.transform);
     }
@@ -319,8 +318,7 @@ public class GiftsMinerGame : MainGameScript
            
             g.setCurrentChildIndex(random.getRandom());
             g.CurrentChild.GetComponent<PolygonCollider2D>().enabled = false;
-            SpriteRenderer sr = g.CurrentChild.GetComponent<SpriteRenderer>();
-            sr.sortingOrder += 2;
+            g.CurrentChild.GetComponent<SpriteRenderer>().sortingOrder += 2;
             gifts[i] = g.transform;            
         }
         return gifts;

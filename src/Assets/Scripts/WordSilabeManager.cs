@@ -163,9 +163,7 @@ public class WordSilabeManager : MainGameScript
         do
         {
             Cuvinte.setCurrentChildIndex(RandomCuvant.getRandom());
-            string name = Cuvinte.CurrentChild.name;
-            char getSilabe = name.ToCharArray()[0];
-            silabe = int.Parse(getSilabe.ToString());
+            silabe = int.Parse(Cuvinte.CurrentChild.name[0].ToString());
         } while (QuestionSilabeNeed != silabe || (QuestionWasPut.Contains(Cuvinte.CurrentChild)));
 
         QuestionWasPut.Add(Cuvinte.CurrentChild);

@@ -201,10 +201,7 @@ public class ToySeekerGame : MainGameScript
             askedShelfIndex = shelfRandom.getRandom();
         } while (hasPlace(askedShelfIndex));
 
-        string temp = "";
-
-        temp = shelfNames[askedShelfIndex];
-        soundName = temp;
+        soundName = shelfNames[askedShelfIndex];
         MakeSound(null, MouseEventType.CLICK);
         DoSoundClip();
         for (int i = 0; i < Shelfs.Length; i++)
@@ -304,12 +301,10 @@ public class ToySeekerGame : MainGameScript
             }           
         }
         Parent.gameObject.SetActive(true);
-         SpriteRenderer spr = selectedTarget.GetComponent<SpriteRenderer>();
-         spr.sortingOrder += 2;
+        selectedTarget.GetComponent<SpriteRenderer>().sortingOrder += 2;
         selectedTarget.transform.DOJump(Parent.position, 2.5f, 1, 1).OnComplete(() =>
          {
-             SpriteRenderer landedSpr = selectedTarget.GetComponent<SpriteRenderer>();
-             landedSpr.sortingOrder -= 2;
+             selectedTarget.GetComponent<SpriteRenderer>().sortingOrder -= 2;
              PutQ();
              return;
          });

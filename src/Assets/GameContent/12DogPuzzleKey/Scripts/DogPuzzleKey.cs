@@ -180,8 +180,7 @@ public class DogPuzzleKey : MainGameScript
         foreach (Transform element in KeyNumbers[LevelSelected].transform)
         {
             element.gameObject.AddComponent<MouseEventSystem>().MouseEvent += doKeyLevelClick;
-            SpriteRenderer tempSprRend = element.GetComponent<ObjectSequence>().CurrentChild.GetComponent<SpriteRenderer>();
-            tempSprRend.sortingOrder = 2;
+            element.GetComponent<ObjectSequence>().CurrentChild.GetComponent<SpriteRenderer>().sortingOrder = 2;
         }
 
         currentLevel = LevelSelected;

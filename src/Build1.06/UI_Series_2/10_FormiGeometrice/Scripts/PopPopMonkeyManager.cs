@@ -180,7 +180,7 @@ public class PopPopMonkeyManager : MainGameScript
         TempHammer.GetComponent<SpriteRenderer>().DOColor(transparent, 0.15f).SetEase(Ease.Linear).OnComplete(() => { Destroy(TempHammer.gameObject); });
 
         Vector3 spawnParticlePos = new Vector3(target.transform.position.x, target.transform.position.y  + 1.75f);
-        ParticleSystem particleSystem = Instantiate(PoofFX, spawnParticlePos, Quaternion.identity);
+        Instantiate(PoofFX, spawnParticlePos, Quaternion.identity);
     }
 
     private IEnumerator HeraAngryAudio()
