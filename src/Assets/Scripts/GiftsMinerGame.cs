@@ -242,7 +242,7 @@ public class GiftsMinerGame : MainGameScript
                     if (target.name.Contains("cadou"))
                     {
                         Destroy(target.transform.parent.gameObject);
-                        gifts = getGiftCount(target);
+                        gifts = getGifts(target);
                     }
                     else
                     {
@@ -308,7 +308,7 @@ public class GiftsMinerGame : MainGameScript
         }
         craneTween.TogglePause();
     }
-    Transform[] getGiftCount(Transform target)
+    Transform[] getGifts(Transform target)
     {
         Transform[] gifts = new Transform[kidIndex >= activedKids -1 ? 1 : 2];
         Randomizer random = new Randomizer(ToysSequence.children);

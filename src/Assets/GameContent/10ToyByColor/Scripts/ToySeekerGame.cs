@@ -125,25 +125,25 @@ public class ToySeekerGame : MainGameScript
 
         for (int i = 0; i < AllItems.Length; i++)
         {
-            ObjectSequence[] temp = AllItems[i].GetComponentsInChildren<ObjectSequence>();
+            ObjectSequence[] sequences = AllItems[i].GetComponentsInChildren<ObjectSequence>();
 
             int rand = UnityEngine.Random.Range(0, 2);
             int randOpposite = rand == 0 ? 1 : 0;
 
             if (i == 0)
             {
-                for (int j = 0; j < temp.Length; j++)
+                for (int j = 0; j < sequences.Length; j++)
                 {
-                    temp[j].CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += ToysClickEvent;
+                    sequences[j].CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += ToysClickEvent;
                 }
             }
             else 
             {
-                temp[rand].setCurrentChildIndex(frontRandomizer.getRandom());
-                temp[randOpposite].setCurrentChildIndex(backRandomizer.getRandom());
+                sequences[rand].setCurrentChildIndex(frontRandomizer.getRandom());
+                sequences[randOpposite].setCurrentChildIndex(backRandomizer.getRandom());
 
-                temp[rand].CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += ToysClickEvent;
-                temp[randOpposite].CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += ToysClickEvent;
+                sequences[rand].CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += ToysClickEvent;
+                sequences[randOpposite].CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += ToysClickEvent;
             }
         }
         
@@ -160,7 +160,7 @@ public class ToySeekerGame : MainGameScript
         }
         badTargets = new List<Transform>();
 
-        string temp = "";
+        string question = "";
 
         askedQuestionIndex = questionRandom.getRandom();
         setSequence = AllItems[askedQuestionIndex].GetComponentsInChildren<ObjectSequence>();
@@ -172,11 +172,11 @@ public class ToySeekerGame : MainGameScript
 
         if (askedQuestionIndex == 0)
         {
-            temp =  toAskFromSet == 0 ? "Jucaria din mâna stanga a lui bondarel " : "Jucaria din mâna dreapta a lui bondarel";        
+            question =  toAskFromSet == 0 ? "Jucaria din mâna stanga a lui bondarel " : "Jucaria din mâna dreapta a lui bondarel";        
         }
         else
         {
-            temp = toAskFromSet == 0 ? "Jucaria din fata lui " + setSequence[toAskFromSet].CurrentChild.name : "Jucaria din spatele lui " + setSequence[toAskFromSet].CurrentChild.name;
+            question = toAskFromSet == 0 ? "Jucaria din fata lui " + setSequence[toAskFromSet].CurrentChild.name : "Jucaria din spatele lui " + setSequence[toAskFromSet].CurrentChild.name;
         }
 
         toyName = toAskFromSet == 0 ? setSequence[toAskFromSet + 1].CurrentChild.name : setSequence[toAskFromSet - 1].CurrentChild.name;
@@ -184,7 +184,7 @@ public class ToySeekerGame : MainGameScript
         listenButton.GetComponent<CircleCollider2D>().enabled = true;
         Asked++;
         canClick = true;
-        soundName = temp;
+        soundName = question;
         MakeSound(null, MouseEventType.CLICK);
         DoSoundClip();
     }
@@ -199,7 +199,7 @@ public class ToySeekerGame : MainGameScript
         do
         {
             askedShelfIndex = shelfRandom.getRandom();
-        } while (hasPlace(askedShelfIndex));
+        } while (isFull(askedShelfIndex));
 
         soundName = shelfNames[askedShelfIndex];
         MakeSound(null, MouseEventType.CLICK);
@@ -209,7 +209,7 @@ public class ToySeekerGame : MainGameScript
             Shelfs[i].GetComponent<BoxCollider2D>().enabled = true;
         }
     }
-    private bool hasPlace(int askedShelf)
+    private bool isFull(int askedShelf)
     {
         if (Shelfs[askedShelf].transform.GetChild(0).gameObject.activeSelf && Shelfs[askedShelf].transform.GetChild(1).gameObject.activeSelf)
         {     

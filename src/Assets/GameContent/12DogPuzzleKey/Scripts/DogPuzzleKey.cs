@@ -106,12 +106,12 @@ public class DogPuzzleKey : MainGameScript
 
         Door.setCurrentChildIndex(1);
 
-        Color tempColor = new Color(1, 1, 1, 0);
+        Color transparent = new Color(1, 1, 1, 0);
         foreach (Transform element in Cage.CurrentChild.transform)
         {
-            SpriteRenderer temp = element.gameObject.GetComponent<ObjectSequence>().CurrentChild.GetComponent<SpriteRenderer>();
-            temp.sortingOrder = 5;
-            temp.DOColor(tempColor, .5f).SetEase(Ease.Linear);
+            SpriteRenderer barRenderer = element.gameObject.GetComponent<ObjectSequence>().CurrentChild.GetComponent<SpriteRenderer>();
+            barRenderer.sortingOrder = 5;
+            barRenderer.DOColor(transparent, .5f).SetEase(Ease.Linear);
         }
 
         yield return new WaitForSeconds(0.5f);

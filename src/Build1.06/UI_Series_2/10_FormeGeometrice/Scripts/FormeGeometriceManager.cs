@@ -190,16 +190,16 @@ public class FormeGeometriceManager : MainGameScript
         if(LevelSelected == 0)
             GeometricShapeRandom = new Randomizer(Levels[LevelSelected].GetChild(0).GetComponent<ObjectSequence>().children);
 
-        foreach (Transform level in Levels[LevelSelected])
+        foreach (Transform slot in Levels[LevelSelected])
         {
             if (LevelSelected == 0)
             {
                 int random = GeometricShapeRandom.getRandom();
                 GeometricShapeRandom.randomRule.addBlock(random % 2 == 0 ? random + 1 : random - 1);
-                level.GetComponent<ObjectSequence>().setCurrentChildIndex(random);
+                slot.GetComponent<ObjectSequence>().setCurrentChildIndex(random);
             }
 
-            level.GetComponent<ObjectSequence>().CurrentChild.AddComponent<MouseEventSystem>().MouseEvent += doFormaClick;
+            slot.GetComponent<ObjectSequence>().CurrentChild.AddComponent<MouseEventSystem>().MouseEvent += doFormaClick;
         }
             
 

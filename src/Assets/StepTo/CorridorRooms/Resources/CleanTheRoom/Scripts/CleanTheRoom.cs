@@ -121,13 +121,13 @@ public class CleanTheRoom : MainGameScript
             return;
         }
         BadTragets = new List<Transform>();
-        string stuff = "";
+        string question = "";
         do
         {
-            stuff = GetQ();
-        } while (AskedQuestions.Contains(stuff));
-        AskedQuestions.Add(stuff);
-        Debug.Log(stuff);
+            question = GetQ();
+        } while (AskedQuestions.Contains(question));
+        AskedQuestions.Add(question);
+        Debug.Log(question);
         this.canListen = true;
         MakeSoundEvent(null, MouseEventType.CLICK);
     }
@@ -136,8 +136,8 @@ public class CleanTheRoom : MainGameScript
         Randomizer rand = new Randomizer(0,level.SheetNumbers.Length-1);
         sheetRowIndex = rand.getRandom(false);
         rand = new Randomizer(0, level.SeatRow[sheetRowIndex].childCount - 1);
-        int randRow = rand.getRandom(false);
-        ObjectSequence chair = level.SeatRow[sheetRowIndex].transform.GetChild(randRow).GetComponentInChildren<ObjectSequence>();
+        int randSeat = rand.getRandom(false);
+        ObjectSequence chair = level.SeatRow[sheetRowIndex].transform.GetChild(randSeat).GetComponentInChildren<ObjectSequence>();
         seatIndex = (int)chair.CurrentChildIndex + 1;
         return "Randul " + (level.SheetNumbers[sheetRowIndex].CurrentChildIndex + 1) + " scaunul " + (seatIndex);
     }
